@@ -2,10 +2,6 @@ using System.Collections;
 using UnityEngine;
 using Com.LuisPedroFonseca.ProCamera2D;
 using CrossingSouls.Realm;
-using CrossingSouls.Tools;
-using CrossingSouls.Props;
-using DG.Tweening;
-using CrossingSouls.Puzzles;
 
 namespace CrossingSouls.Player
 {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace CrossingSouls.Entity.Core
+{
+  public class CharacterAudioContainer : ScriptableObject { }
+}

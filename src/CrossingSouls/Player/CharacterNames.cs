@@ -1,0 +1,4 @@
+namespace CrossingSouls.Player
+{
+  public enum CharacterNames { BigJoe }
+}

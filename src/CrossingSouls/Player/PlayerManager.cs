@@ -1,0 +1,7 @@
+namespace CrossingSouls.Player
+{
+  public class PlayerManager : Singleton<PlayerManager>
+  {
+    public CharacterManager ActiveCharacter { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace CrossingSouls.Realm
+{
+  public class RealmPlayer : MonoBehaviour
+  {
+    public CSRigidbody CSRigidbody => GetComponent<CSRigidbody>();
+  }
+}

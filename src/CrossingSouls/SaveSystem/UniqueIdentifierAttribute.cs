@@ -1,0 +1,6 @@
+using System;
+
+namespace CrossingSouls.SaveSystem
+{
+  public class UniqueIdentifierAttribute : Attribute { }
+}

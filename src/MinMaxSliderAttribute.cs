@@ -1,0 +1,6 @@
+using System;
+
+public class MinMaxSliderAttribute : Attribute
+{
+  public MinMaxSliderAttribute(float min, float max) { }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct VibrationPreset
+{
+  public float intensity;
+  public float duration;
+}
