@@ -64,7 +64,7 @@ namespace CrossingSouls.Audio
 
         // _sfxPlayed and _playerInArea are never reset here, so each area plays at most once per
         // loaded state; a still-playing source also blocks it.
-        if (IsPLayerInArea() && !_sfxPlayed && !_playerInArea && !_sfxSound.isPlaying)
+        if (IsPlayerInArea() && !_sfxPlayed && !_playerInArea && !_sfxSound.isPlaying)
         {
           _sfxSound.loop = loop;
           Play(Sfx);
@@ -85,7 +85,7 @@ namespace CrossingSouls.Audio
       }
     }
 
-    private bool IsPLayerInArea()
+    private bool IsPlayerInArea()
     {
       bool value = true;
       // Only a collider tagged Player on the InteractiveArea layer counts as the player.
@@ -93,19 +93,19 @@ namespace CrossingSouls.Audio
       return value;
     }
 
-    public void WriteSerializationData(RuntimeSerializationInfo _info)
+    public void WriteSerializationData(RuntimeSerializationInfo info)
     {
-      _info.AddValue("sfxPlayed", _sfxPlayed);
-      _info.AddValue("oneTimeSFX", oneTimeSFX);
+      info.AddValue("sfxPlayed", _sfxPlayed);
+      info.AddValue("oneTimeSFX", oneTimeSFX);
     }
 
     /// <summary>
     /// Restoring sfxPlayed as true keeps a once-played area silent after loading a save.
     /// </summary>
-    public object ReadSerializationData(RuntimeSerializationInfo _info)
+    public object ReadSerializationData(RuntimeSerializationInfo info)
     {
-      _sfxPlayed = _info.GetValue<bool>("sfxPlayed");
-      oneTimeSFX = _info.GetValue<bool>("oneTimeSFX");
+      _sfxPlayed = info.GetValue<bool>("sfxPlayed");
+      oneTimeSFX = info.GetValue<bool>("oneTimeSFX");
       return this;
     }
 
