@@ -15,8 +15,7 @@ namespace CrossingSouls.Audio
     public SceneAudioInfo GetSceneAudioInfo(string sceneName)
     {
       // Returns null when the scene has no entry; callers must handle that.
-      SceneAudioInfo info = _audioInfos.Find(x => x.SceneName == sceneName);
-      return info;
+      return _audioInfos.Find(x => x.SceneName == sceneName);
     }
 
     /// <summary>

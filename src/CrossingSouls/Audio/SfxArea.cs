@@ -87,10 +87,8 @@ namespace CrossingSouls.Audio
 
     private bool IsPlayerInArea()
     {
-      bool value = true;
       // Only a collider tagged Player on the InteractiveArea layer counts as the player.
-      value &= Utils.CompareTagAndLayer(_collider2D, "Player", "InteractiveArea");
-      return value;
+      return Utils.CompareTagAndLayer(_collider2D, "Player", "InteractiveArea");
     }
 
     public void WriteSerializationData(RuntimeSerializationInfo info)
