@@ -53,10 +53,10 @@ public class SteamController : IAchivement
         Debug.LogError("StoreStats - some failed to validate");
         // When Steam rejects some stats, a fake successful receive re-reads values so local counts
         // match Steam again.
-        UserStatsReceived_t userStatsReceived_t = default(UserStatsReceived_t);
-        userStatsReceived_t.m_eResult = EResult.k_EResultOK;
-        userStatsReceived_t.m_nGameID = (ulong)m_GameID;
-        OnUserStatsReceived(userStatsReceived_t);
+        UserStatsReceived_t userStatsReceived = default;
+        userStatsReceived.m_eResult = EResult.k_EResultOK;
+        userStatsReceived.m_nGameID = (ulong)m_GameID;
+        OnUserStatsReceived(userStatsReceived);
       }
       else
       {
@@ -166,8 +166,7 @@ public class SteamController : IAchivement
     bool VOLVER = PlayerPrefs.HasKey("Tomb 1") && PlayerPrefs.HasKey("Tomb 2") && PlayerPrefs.HasKey("Tomb 3") && PlayerPrefs.HasKey("Tomb 4") && PlayerPrefs.HasKey("Tomb 5") && PlayerPrefs.HasKey("Tomb 6");
     // Each check only sets a full count when the achievement isn't unlocked yet and every related
     // PlayerPrefs key is present; 6, 6 and 3 match the key counts.
-    bool hasAchivementExplorationVolver = false;
-    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_4.ToString(), out hasAchivementExplorationVolver);
+    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_4.ToString(), out bool hasAchivementExplorationVolver);
     if (!hasAchivementExplorationVolver)
     {
       if (VOLVER)
@@ -179,8 +178,7 @@ public class SteamController : IAchivement
 
     // EXPLORATION_7 BIENVENIDO
     bool BIENVENIDO = PlayerPrefs.HasKey("Scripts1") && PlayerPrefs.HasKey("Scripts2") && PlayerPrefs.HasKey("Scripts3") && PlayerPrefs.HasKey("Scripts4") && PlayerPrefs.HasKey("Dragons") && PlayerPrefs.HasKey("OsisOhRus");
-    bool hasAchivementBienvenido = false;
-    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_7.ToString(), out hasAchivementBienvenido);
+    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_7.ToString(), out bool hasAchivementBienvenido);
     if (!hasAchivementBienvenido)
     {
       if (BIENVENIDO)
@@ -192,8 +190,7 @@ public class SteamController : IAchivement
 
     // EXPLORATION_11 INFORME
     bool INFORME = PlayerPrefs.HasKey("Telescope") && PlayerPrefs.HasKey("WeirdPicture") && PlayerPrefs.HasKey("ZoomEmploye");
-    bool hasAchivementInforme = false;
-    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_11.ToString(), out hasAchivementInforme);
+    SteamUserStats.GetAchievement(AchivementEnum.ACHI_EXPL_11.ToString(), out bool hasAchivementInforme);
     if (!hasAchivementInforme)
     {
       if (INFORME)
