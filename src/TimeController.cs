@@ -33,7 +33,7 @@ public class TimeController : MonoBehaviour
   /// Callbacks are shared in one queue, so the first freeze to end runs every queued action,
   /// including ones from later freezes.
   /// </summary>
-  private void FreezeGame(float time, float delay = 0, System.Action action = null)
+  private void FreezeGame(float time, float delay = 0, Action action = null)
   {
     if (action != null)
     {
